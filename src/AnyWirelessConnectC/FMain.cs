@@ -133,7 +133,7 @@ namespace AnyWirelessConnect
             this.vPicBtn = new PictureBox[] { this.pic_Btn1, this.pic_Btn2, this.pic_Btn3, this.pic_Btn4, this.pic_Btn5 };
 
             // 画像はプログラムのフォルダから読み込む
-            this.ModDir = Path.GetDirectoryName(typeof(FMain).Assembly.Location);
+            this.ModDir = AppDomain.CurrentDomain.BaseDirectory;
             this.BtnOnBmp = new Bitmap(Path.Combine(this.ModDir, "BtnOn.bmp"));
             this.BtnOffBmp = new Bitmap(Path.Combine(this.ModDir, "BtnOff.bmp"));
             this.EnableBmp = new Bitmap(Path.Combine(this.ModDir, "Enable.bmp"));
