@@ -158,7 +158,7 @@ namespace AnyWirelessConnect.Tests
             using (Host host = new Host())
             {
                 // バージョン情報
-                host.Raise("mnu_Version", "OnClick", false);
+                IAsyncResult dialog = host.Raise("mnu_Version", "OnClick", false);
                 host.WaitFor(() => Application.OpenForms.OfType<FVersion>().Any(), "バージョン情報が開かない");
                 FVersion version = host.Ui(() => Application.OpenForms.OfType<FVersion>().First());
                 string[] texts = host.Ui(() => version.Controls.Cast<Control>().Select(c => c.Text).ToArray());
@@ -169,7 +169,7 @@ namespace AnyWirelessConnect.Tests
                     version.AcceptButton.PerformClick();
                     return 0;
                 });
-                host.WaitFor(() => !Application.OpenForms.OfType<FVersion>().Any(), "バージョン情報が閉じない");
+                host.WaitFor(() => dialog.IsCompleted, "バージョン情報が閉じない");
 
                 // 動作テストでウインドウを出し、OK で隠す
                 host.Raise("mnu_Test", "OnClick");

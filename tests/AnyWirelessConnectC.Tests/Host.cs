@@ -44,20 +44,18 @@ namespace AnyWirelessConnect.Tests
             return (T)typeof(FMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.Form);
         }
 
-        // コントロールのイベントを起こす(OnClick など)。wait が false ならハンドラの終わりを待たない
-        public void Raise(string name, string onEvent, bool wait = true)
+        // コントロールのイベントを起こす(OnClick など)。wait が false ならハンドラの終わりを待たずに、その IAsyncResult を返す
+        public IAsyncResult Raise(string name, string onEvent, bool wait = true)
         {
             object control = this.Get<object>(name);
             MethodInfo method = control.GetType().GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(EventArgs) }, null);
             Func<object> raise = () => method.Invoke(control, new object[] { EventArgs.Empty });
-            if (wait)
+            if (!wait)
             {
-                this.Ui(raise);
+                return this.Form.BeginInvoke(raise);
             }
-            else
-            {
-                this.Form.BeginInvoke(raise);
-            }
+            this.Ui(raise);
+            return null;
         }
 
         // 条件が成り立つまで待つ
