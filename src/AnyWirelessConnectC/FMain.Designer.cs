@@ -1116,6 +1116,12 @@ namespace AnyWirelessConnect
         {
             try
             {
+                // 別スレッドからはUIスレッドで出す(Mono の X11 は別スレッドから使えない)
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new MyMsg(this.ShowBalloon), new object[] { msg });
+                    return;
+                }
                 if (!this.mnu_NotBalloon.Checked)
                 {
                     this.ntf_Main.ShowBalloonTip(10000, this.Text, msg, ToolTipIcon.Info);

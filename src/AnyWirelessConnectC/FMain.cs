@@ -4,6 +4,7 @@ namespace AnyWirelessConnect
     using System.Drawing;
     using System.IO;
     using System.IO.Ports;
+    using System.Linq;
     using System.Management;
     using System.Runtime.InteropServices;
     using System.Text.RegularExpressions;
@@ -179,17 +180,14 @@ namespace AnyWirelessConnect
         // FMain終了時
         private void FMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            int loopcnt;
-
-            // スレッドを止める
+            // スレッドを止める(スレッドの Invoke を受けながら、最大3秒待つ)
             this.AppEndng = true;
             this.AppRunning = false;
-
-            loopcnt = 0;
-            while ((this.mSerialThread != null) && (this.mSerialThread.IsAlive) && (loopcnt < 30))
+            Thread[] threads = { this.mSerialThread, this.mSarchBTThread };
+            for (int loopcnt = 0; (loopcnt < 30) && threads.Any(thd => (thd != null) && thd.IsAlive); loopcnt++)
             {
+                Application.DoEvents();
                 Thread.Sleep(100);
-                loopcnt = loopcnt + 1;
             }
             this.CloseCOM();
 
