@@ -115,9 +115,12 @@ namespace AnyWirelessConnect.Tests
                     Label open = host.Get<Label>("lbl_OPEN");
                     host.WaitFor(() => (Status(0) == 1) && (open.BackColor == Color.Chartreuse), "接続しない");
 
+                    // 切れてもスイッチは押されない
+                    int sw = Status(1);
                     pty.Dispose();
                     host.WaitFor(() => (Status(0) == 0) && (open.BackColor == Color.WhiteSmoke), "切断が表示されない");
                     Assert.Equal(NotConnected, host.Get<NotifyIcon>("ntf_Main").Text);
+                    Assert.Equal(sw, Status(1));
 
                     pty.Start();
                     host.WaitFor(() => (Status(0) == 1) && (open.BackColor == Color.Chartreuse), "つなぎ直さない");
