@@ -36,6 +36,7 @@ namespace AnyWirelessConnect.Tests
         public void Dispose()
         {
             Directory.Delete(this.mDir, true);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\AnyWirelessConnect", false);
         }
 
         [Fact]
