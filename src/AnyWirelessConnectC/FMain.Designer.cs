@@ -839,8 +839,8 @@ namespace AnyWirelessConnect
                 cts1 = mPort.CtsHolding;
             }
 
-            if ((Module1.fq == open1) && (Module1.fp == cd1) && (Module1.fo == dsr1) &&
-                (Module1.fn == dtr1) && (Module1.fm == rts1) && (Module1.fl == cts1))
+            if ((Module1.fOpen == open1) && (Module1.fCD == cd1) && (Module1.fDSR == dsr1) &&
+                (Module1.fDTR == dtr1) && (Module1.fRTS == rts1) && (Module1.fCTS == cts1))
             {
                 return;
             }
@@ -861,12 +861,12 @@ namespace AnyWirelessConnect
                 {
                 }
             }
-            Module1.fq = open1;
-            Module1.fp = cd1;
-            Module1.fo = dsr1;
-            Module1.fn = dtr1;
-            Module1.fm = rts1;
-            Module1.fl = cts1;
+            Module1.fOpen = open1;
+            Module1.fCD = cd1;
+            Module1.fDSR = dsr1;
+            Module1.fDTR = dtr1;
+            Module1.fRTS = rts1;
+            Module1.fCTS = cts1;
         }
         // COMポートを開く
         public void OpenCOM()

@@ -285,7 +285,7 @@ namespace AnyWirelessConnect
                 this.mPort.Close();
                 this.mPort = null;
             }
-            Module1.fq = false;
+            Module1.fOpen = false;
         }
 
         // メッセージ出力

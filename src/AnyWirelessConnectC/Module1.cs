@@ -14,17 +14,17 @@ namespace AnyWirelessConnect
         private const string USBSwProcessName = "AnyUSBConnect";
 
         // 前回のCOMポート状態(OPEN, CD, DSR, DTR, RTS, CTS)
-        public static bool fq;
+        public static bool fOpen;
 
-        public static bool fp;
+        public static bool fCD;
 
-        public static bool fo;
+        public static bool fDSR;
 
-        public static bool fn;
+        public static bool fDTR;
 
-        public static bool fm;
+        public static bool fRTS;
 
-        public static bool fl;
+        public static bool fCTS;
 
         // スイッチソフトが作る共有領域(AnySwitch.dat)のビュー
         private static MemoryMappedViewAccessor mStatusView;
