@@ -8,7 +8,6 @@ namespace AnyWirelessConnect
     using System.IO.Ports;
     using System.Management;
     using System.Runtime.CompilerServices;
-    using System.Text;
     using System.Threading;
     using System.Windows.Forms;
 
@@ -51,8 +50,7 @@ namespace AnyWirelessConnect
                         {
                             if ('0' <= strDeviceId[i2] && strDeviceId[i2] <= '9')
                             {
-                                byte[] b = new byte[] { (byte)strDeviceId[i2] };
-                                strCOM += Encoding.ASCII.GetString(b);
+                                strCOM += strDeviceId[i2];
                             }
                         }
                     }
@@ -596,7 +594,7 @@ namespace AnyWirelessConnect
 
         #endregion
         // 疑似スイッチ表示
-        public unsafe void ShowSwitch(int sw_sts)
+        public void ShowSwitch(int sw_sts)
         {
             for (int i = 0; i < 5; i++)
             {
@@ -611,7 +609,7 @@ namespace AnyWirelessConnect
                     bmpBtn = BtnOffBmp;
                 }
 
-                this.vPicBtn[i].Image = (Image)bmpBtn;
+                this.vPicBtn[i].Image = bmpBtn;
                 this.vPicBtn[i].Update();
             }
 
@@ -624,7 +622,7 @@ namespace AnyWirelessConnect
             {
                 bmpBatBtn = this.EnableBmp;
             }
-            this.pic_Battery.Image = (Image)bmpBatBtn;
+            this.pic_Battery.Image = bmpBatBtn;
             Module1.ToggleSwitch(sw_sts);
         }
         // 疑似スイッチ表示(別スレッド用)
@@ -646,20 +644,20 @@ namespace AnyWirelessConnect
         {
             if (enabled)
             {
-                this.pic_Enable.Image = (Image)this.EnableBmp;
+                this.pic_Enable.Image = this.EnableBmp;
             }
             else
             {
-                this.pic_Enable.Image = (Image)this.DisableBmp;
+                this.pic_Enable.Image = this.DisableBmp;
             }
 
             if (enabled)
             {
-                this.pic_Battery.Image = (Image)this.EnableBmp;
+                this.pic_Battery.Image = this.EnableBmp;
             }
             else
             {
-                this.pic_Battery.Image = (Image)this.DisableBmp;
+                this.pic_Battery.Image = this.DisableBmp;
             }
 
             string strMsg;
