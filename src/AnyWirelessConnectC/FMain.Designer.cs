@@ -630,9 +630,7 @@ namespace AnyWirelessConnect
         {
             try
             {
-                object[] infoArr = new object[1];
-                infoArr[0] = sw_sts;
-                this.Invoke(new MyDelegate(this.ShowSwitch), infoArr);
+                this.Invoke(new MyDelegate(this.ShowSwitch), sw_sts);
             }
             catch (Exception )
             {
@@ -702,9 +700,7 @@ namespace AnyWirelessConnect
         {
             try
             {
-                object[] infoArr = new object[1];
-                infoArr[0] = enabled;
-                this.Invoke(new MyEnable(this.ShowEnable), infoArr);
+                this.Invoke(new MyEnable(this.ShowEnable), enabled);
             }
             catch (Exception )
             {
@@ -717,9 +713,7 @@ namespace AnyWirelessConnect
         {
             try
             {
-                object[] infoArr = new object[1];
-                infoArr[0] = msg;
-                this.Invoke(new MyMsg(this.ShowMsg), infoArr);
+                this.Invoke(new MyMsg(this.ShowMsg), msg);
             }
             catch (Exception )
             {
@@ -846,14 +840,7 @@ namespace AnyWirelessConnect
             {
                 try
                 {
-                    object[] infoArr = new object[6];
-                    infoArr[0] = open1;
-                    infoArr[1] = cd1;
-                    infoArr[2] = dsr1;
-                    infoArr[3] = dtr1;
-                    infoArr[4] = rts1;
-                    infoArr[5] = cts1;
-                    this.Invoke(new MyComSts(this.ShowCOM), infoArr);
+                    this.Invoke(new MyComSts(this.ShowCOM), open1, cd1, dsr1, dtr1, rts1, cts1);
                 }
                 catch (Exception )
                 {
@@ -1016,9 +1003,8 @@ namespace AnyWirelessConnect
                 cmb_BT.Items.Clear();
 
                 //BTスキャンスレッド作成
-                Thread thd2 = new Thread(sarchBTProc);
-                this.mSarchBTThread = thd2;
-                thd2.Start();
+                this.mSarchBTThread = new Thread(sarchBTProc);
+                this.mSarchBTThread.Start();
             }
             return;
         }          
@@ -1066,9 +1052,8 @@ namespace AnyWirelessConnect
             if (1 <= this.mPortName.Length)
             {
                 this.AppRunning = true;
-                Thread thd = new Thread(SerialPortProc);
-                this.mSerialThread = thd;
-                thd.Start();
+                this.mSerialThread = new Thread(SerialPortProc);
+                this.mSerialThread.Start();
             }
             return;
         }
@@ -1086,9 +1071,8 @@ namespace AnyWirelessConnect
             if (0 >= this.mPortName.Length)
             {
                 //BTスキャンスレッド作成
-                Thread thd2 = new Thread(sarchBTProc);
-                this.mSarchBTThread = thd2;
-                thd2.Start();
+                this.mSarchBTThread = new Thread(sarchBTProc);
+                this.mSarchBTThread.Start();
             }
             else
             {
@@ -1101,9 +1085,8 @@ namespace AnyWirelessConnect
                 if (1 <= this.mPortName.Length)
                 {
                     this.AppRunning = true;
-                    Thread thd = new Thread(SerialPortProc);
-                    this.mSerialThread = thd;
-                    thd.Start();
+                    this.mSerialThread = new Thread(SerialPortProc);
+                    this.mSerialThread.Start();
                 }
             }
             return;
@@ -1117,7 +1100,7 @@ namespace AnyWirelessConnect
                 // 別スレッドからはUIスレッドで出す(Mono の X11 は別スレッドから使えない)
                 if (this.InvokeRequired)
                 {
-                    this.BeginInvoke(new MyMsg(this.ShowBalloon), new object[] { msg });
+                    this.BeginInvoke(new MyMsg(this.ShowBalloon), msg);
                     return;
                 }
                 if (!this.mnu_NotBalloon.Checked)
@@ -1135,11 +1118,7 @@ namespace AnyWirelessConnect
         // ログ出力
         public unsafe void PutLog(char* msg)
         {
-            string strTime;
-            DateTime datetime;
-
-            datetime = DateTime.Now;
-            strTime = datetime.ToString("HH:mm:ss.ff");
+            string strTime = DateTime.Now.ToString("HH:mm:ss.ff");
 
             if (this.mLogMode)
             {

@@ -211,7 +211,7 @@ namespace AnyWirelessConnect
         {
             try
             {
-                this.Invoke(new MyBtnSts(this.ShowBtn), new object[] { false });
+                this.Invoke(new MyBtnSts(this.ShowBtn), false);
 
                 // シリアルポートをもつBluetoothデバイスだけを一覧にする
                 int n = 0;
@@ -232,10 +232,10 @@ namespace AnyWirelessConnect
                     this.mDeviceArr[n] = name.ToString();
                     this.mCOMArr[n] = strCOM;
                     n++;
-                    this.Invoke(new MyBTCmbSts(this.SetBTCMB), new object[] { name.ToString() });
+                    this.Invoke(new MyBTCmbSts(this.SetBTCMB), name.ToString());
                 }
 
-                this.Invoke(new MyBtnSts(this.ShowBtn), new object[] { true });
+                this.Invoke(new MyBtnSts(this.ShowBtn), true);
             }
             catch (Exception )
             {
