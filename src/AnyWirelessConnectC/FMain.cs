@@ -6,7 +6,6 @@ namespace AnyWirelessConnect
     using System.IO.Ports;
     using System.Linq;
     using System.Management;
-    using System.Runtime.InteropServices;
     using System.Text.RegularExpressions;
     using System.Threading;
     using System.Windows.Forms;
@@ -299,13 +298,13 @@ namespace AnyWirelessConnect
 
         public delegate void MyBTCmbSts(string strBT);
 
-        public delegate void MyBtnSts([MarshalAs(UnmanagedType.U1)] bool enable);
+        public delegate void MyBtnSts(bool enable);
 
-        public delegate void MyComSts([MarshalAs(UnmanagedType.U1)] bool open1, [MarshalAs(UnmanagedType.U1)] bool cd1, [MarshalAs(UnmanagedType.U1)] bool dsr1, [MarshalAs(UnmanagedType.U1)] bool dtr1, [MarshalAs(UnmanagedType.U1)] bool rts1, [MarshalAs(UnmanagedType.U1)] bool cts1);
+        public delegate void MyComSts(bool open1, bool cd1, bool dsr1, bool dtr1, bool rts1, bool cts1);
 
         public delegate void MyDelegate(int dat1);
 
-        public delegate void MyEnable([MarshalAs(UnmanagedType.U1)] bool enabled);
+        public delegate void MyEnable(bool enabled);
 
         public delegate void MyMsg(string msg);
 
