@@ -630,7 +630,7 @@ namespace AnyWirelessConnect
         {
             try
             {
-                this.Invoke(new MyDelegate(this.ShowSwitch), sw_sts);
+                this.Invoke(new MySwSts(this.ShowSwitch), sw_sts);
             }
             catch (Exception )
             {
@@ -955,8 +955,8 @@ namespace AnyWirelessConnect
         {
             try
             {
-                string strTest = "http://www.vendor.example/product/hand/anywireless/AnyWiCon4OPNVManual/readme-Opnv1010.html";
-                Process.Start(strTest);
+                string strURL = "http://www.vendor.example/product/hand/anywireless/AnyWiCon4OPNVManual/readme-Opnv1010.html";
+                Process.Start(strURL);
             }
             catch (Exception )
             {

@@ -101,7 +101,7 @@ namespace AnyWirelessConnect
             {
                 try
                 {
-                    this.OldDispose();
+                    this.DisposeComponents();
                 }
                 finally
                 {
@@ -117,7 +117,7 @@ namespace AnyWirelessConnect
         /// <summary>
         /// コンポーネントを破棄します。
         /// </summary>
-        private void OldDispose()
+        private void DisposeComponents()
         {
             if (this.components != null)
             {
@@ -261,12 +261,12 @@ namespace AnyWirelessConnect
                     this.ShowCOMInv();
 
                     // -1 はストリームの終わり(デバイスが切れた)
-                    int dat1 = this.mPort.ReadByte();
-                    if (dat1 < 0)
+                    int sw_sts = this.mPort.ReadByte();
+                    if (sw_sts < 0)
                     {
                         throw new EndOfStreamException();
                     }
-                    this.ShowSwitchInv(dat1);
+                    this.ShowSwitchInv(sw_sts);
                 }
                 catch (TimeoutException )
                 {
@@ -302,7 +302,7 @@ namespace AnyWirelessConnect
 
         public delegate void MyComSts(bool open1, bool cd1, bool dsr1, bool dtr1, bool rts1, bool cts1);
 
-        public delegate void MyDelegate(int dat1);
+        public delegate void MySwSts(int sw_sts);
 
         public delegate void MyEnable(bool enabled);
 
