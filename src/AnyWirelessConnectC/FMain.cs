@@ -283,6 +283,12 @@ namespace AnyWirelessConnect
             {
                 this.mPort.Close();
                 this.mPort = null;
+
+                // 接続の表示は待たずに戻す(終了時は FMain_FormClosing の CloseCOM が戻す)
+                if (!this.AppEndng)
+                {
+                    this.BeginInvoke(new MyEnable(this.ShowEnable), false);
+                }
             }
             Module1.fOpen = false;
         }

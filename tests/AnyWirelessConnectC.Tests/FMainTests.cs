@@ -82,7 +82,7 @@ namespace AnyWirelessConnect.Tests
         {
             using (Pty pty = new Pty(this.mDir))
             {
-                this.Wmi(Device(1, "AnySwitch Wireless"), SerialPort(1, pty.Port));
+                this.Wmi(Device(1, "AnySwitch Wireless"), SerialPort(1, pty.Port), Device(2, "AnySwitch Spare"), SerialPort(2, "COM12"));
                 using (Host host = new Host())
                 {
                     host.WaitFor(() => !host.Form.mSarchBTThread.IsAlive, "スキャンが終わらない");
@@ -101,6 +101,11 @@ namespace AnyWirelessConnect.Tests
                     host.WaitFor(() => Status(1) == 2, "スイッチ 2 が届かない");
                     Assert.Equal(new[] { false, true, false, false, false }, Lamps(host));
                     Assert.Same(host.Form.LowBatBmp, host.Get<PictureBox>("pic_Battery").Image);
+
+                    // 開けないデバイスに替えると、つながっていない表示に戻る
+                    host.Ui(() => host.Get<ComboBox>("cmb_BT").SelectedIndex = 1);
+                    host.Raise("cmb_BT", "OnSelectionChangeCommitted");
+                    host.WaitFor(() => (Status(0) == 0) && (host.Get<NotifyIcon>("ntf_Main").Text == NotConnected), "切り替えても接続の表示が残る");
                 }
             }
         }
